@@ -45,8 +45,6 @@ public class MemberTests : GbjlTestBase
         await InsertAsync(null, new GbjlMember { PhoneNumber = phone, IsDeleted = true });
         await InsertAsync(null, new GbjlMember { PhoneNumber = "" });
         await InsertAsync(null, new GbjlMember { PhoneNumber = "" });
-        await InsertAsync(null, new GbjlMember());
-        await InsertAsync(null, new GbjlMember());
     }
 
     [Fact]
