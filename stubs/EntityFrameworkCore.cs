@@ -104,7 +104,8 @@ namespace Volo.Abp.EntityFrameworkCore
 
     /// <summary>
     /// Gives the scope's one DbContext. It carries the scope's services, from which the repositories
-    /// take what ABP would inject into their properties.
+    /// take what ABP would inject into their properties. Like a unit of work that opens its
+    /// connection or transaction first, it hands the context over only after an await.
     /// </summary>
     public class DbContextProvider<TDbContext> : IDbContextProvider<TDbContext> where TDbContext : IEfCoreDbContext
     {
@@ -115,7 +116,11 @@ namespace Volo.Abp.EntityFrameworkCore
             ServiceProvider = serviceProvider;
         }
 
-        public Task<TDbContext> GetDbContextAsync() => Task.FromResult(ServiceProvider.GetRequiredService<TDbContext>());
+        public async Task<TDbContext> GetDbContextAsync()
+        {
+            await Task.Yield();
+            return ServiceProvider.GetRequiredService<TDbContext>();
+        }
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ public class GbjlTestModule : AbpModule
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
         Configure<AbpDbContextOptions>(options => options.UseMySQL());
+        context.Services.AddFakeLogging();
     }
 }
 

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Testing;
 using Xunit;
 using Zalvotia.Ics.Gbjl.Records;
 
@@ -38,6 +40,8 @@ public class PositionTests : GbjlTestBase
         var positions = Scope().GetRequiredService<IGbjlPositionRecordRepository>();
         Guid memberId = Guid.NewGuid(), otherMemberId = Guid.NewGuid(), dailyId = Guid.NewGuid();
         Assert.Null(await positions.InsertAsync(memberId, Fix(Start)));
+        var failure = Assert.Single(Scope().GetFakeLogCollector().GetSnapshot(), x => x.Category == typeof(GbjlPositionRecordRepository).FullName);
+        Assert.Equal(LogLevel.Error, failure.Level);
 
         await positions.CreateTableAsync(memberId);
         await positions.CreateTableAsync(otherMemberId);

@@ -119,11 +119,11 @@ namespace Zalvotia.Ics.Gbjl.Infos
         /// <summary>
         /// Returns members of every tenant, not just the current one.
         /// </summary>
-        public virtual Task<List<GbjlMember>> GetTenantListAsync(bool includeDetails = false, CancellationToken cancellationToken = default)
+        public virtual async Task<List<GbjlMember>> GetTenantListAsync(bool includeDetails = false, CancellationToken cancellationToken = default)
         {
             using (DataFilter.Disable<IMultiTenant>())
             {
-                return base.GetListAsync(includeDetails, cancellationToken);
+                return await base.GetListAsync(includeDetails, cancellationToken);
             }
         }
     }

@@ -31,14 +31,14 @@ namespace Zalvotia.Ics.Gbjl.Infos
 
 
         /// <summary>
-        /// Returns sections of every tenant. The filter stays off only until the list task is
-        /// returned, not while it runs.
+        /// Returns sections of every tenant. The filter stays off until the list has been
+        /// read.
         /// </summary>
-        public virtual Task<List<GbjlSection>> GetTenantListAsync(bool includeDetails = false, CancellationToken cancellationToken = default)
+        public virtual async Task<List<GbjlSection>> GetTenantListAsync(bool includeDetails = false, CancellationToken cancellationToken = default)
         {
             using (DataFilter.Disable<IMultiTenant>())
             {
-                return base.GetListAsync(includeDetails, cancellationToken);
+                return await base.GetListAsync(includeDetails, cancellationToken);
             }
         }
     }

@@ -81,15 +81,15 @@ VALUES
     protected virtual async Task CreateTableAsync(IDbConnection conn,string tableName)
     {
         var sql = sqlCreate.Replace("%DataTableName%", tableName);
-        // Any failure, including the table already existing, is swallowed, so calling this again
-        // for the same member does nothing visible.
+        // Only the table already existing is swallowed, so calling this again for the same
+        // member does nothing visible; any other failure reaches the caller.
         try
         {
             // The statement joins the ambient unit-of-work transaction so it runs on the same
             // connection as the other repository calls.
             await conn.ExecuteAsync(sql, transaction: await GetDbTransactionAsync());
         }
-        catch
+        catch (DbException ex) when (ex.SqlState == "42S01")
         {
         }
     }
@@ -107,7 +107,7 @@ VALUES
         var tableName = GetTableName(memberId);
         var conn = await GetDbConnectionAsync();
         var sql = sqlInsert.Replace("%DataTableName%", tableName);
-        // On any failure the error is only logged at Debug level and null is returned, so callers
+        // On any failure the error is logged at Error level and null is returned, so callers
         // must check for null instead of catching.
         try
         {
@@ -130,7 +130,7 @@ VALUES
         }
         catch(Exception ex)
         {
-            Logger.LogDebug(ex.Message);
+            Logger.LogError(ex, ex.Message);
             return null!;
         }
     }
